@@ -1,0 +1,58 @@
+using System.Collections.Generic;
+using Android.Content;
+using Android.Widget;
+using Android.App;
+using FuriousTruckPro.Games;
+using FuriousTruckPro.Droid;
+using Xamarin.Forms;
+using FuriousTruckPro.Views;
+
+namespace FuriousTruckPro.Droid
+{
+    /// <summary>
+    /// Static helpers over the private "MyApp" shared preferences file.
+    /// </summary>
+    public class FTPprefrence
+    {
+       
+        /// <summary>
+        /// A missing key gives "" and never null, so callers can use the result directly.
+        /// </summary>
+        public static string GetvideoLink(string key)
+        {
+            string c = "";
+            ISharedPreferences share = Android.App.Application.Context.GetSharedPreferences("MyApp", FileCreationMode.Private);
+            string savedValue = share.GetString(key, null);
+            if (savedValue == null) {
+                c = "";
+            }
+            else
+            {
+                c = savedValue;
+            }
+            return c;
+        }
+        public static void SavevideoLink(string key,string val)
+        {
+            // An empty value leaves any stored value as it is.
+            if (val != "")
+            {
+                DeletevideoLink(key);
+                ISharedPreferences share = Android.App.Application.Context.GetSharedPreferences("MyApp", FileCreationMode.Private);
+                ISharedPreferencesEditor editor = share.Edit();
+                editor.PutString(key, val);
+                // Commit writes before it returns, so a read right after sees the new value.
+                editor.Commit();
+            }
+        }
+
+        public static void DeletevideoLink(string key)
+        {
+            ISharedPreferences share = Android.App.Application.Context.GetSharedPreferences("MyApp", FileCreationMode.Private);
+            ISharedPreferencesEditor editor = share.Edit();
+            editor.Remove(key);
+            editor.Commit();
+        }
+
+    }
+}

@@ -1,0 +1,51 @@
+using System;
+using FuriousTruckPro.Games;
+using FuriousTruckPro.Droid;
+using Xamarin.Forms;
+using FuriousTruckPro.Views;
+using Com.Unity3d.Ads;
+using Android.Content;
+using Android.App;
+
+[assembly: Dependency(typeof(GameServices))]
+namespace FuriousTruckPro.Droid
+{
+    public class GameServices : IGameService
+    {
+        /// <summary>
+        /// Captured once when the service is created, so later changes to GameActivity.instance do
+        /// not reach this field.
+        /// </summary>
+        private GameActivity game = GameActivity.instance;
+        public void Gamelistpage(string des)
+        {
+        }
+
+        public void Gamepage(string url, string title)
+        {
+            MainActivity c = MainActivity.instance;
+            // The video ad is shown only when schemaurl is empty and the placement is ready;
+            // otherwise the page opens straight away.
+            if (c.schemaurl == "" && UnityAds.InvokeIsReady("rewardedVideo")) 
+            {
+                // Errors from the ad SDK are swallowed so the page still opens.
+                try {UnityAds.Show(c, "rewardedVideo");} catch (Exception) {}
+            }
+            
+            game.View(url, title);
+            
+        }
+
+        public void Toastmsg()
+        {
+            game.Showtost("");
+        }
+        public void connectionpage()
+        {
+        }
+        public void Showtost(string msg)
+        {
+            game.Showtost(msg);
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace FuriousTruckPro.Droid
+{
+    public interface IPackageName
+    {
+        string PackageName { get; }
+    }
+}
