@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Android.Content;
 using Android.Widget;
 using Android.App;
-using FuriousTruckPro.Games;
 using FuriousTruckPro.Droid;
 using Xamarin.Forms;
 using FuriousTruckPro.Views;

@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using Android.App;
-using Android.Content.Res;
 using Android.Runtime;
 using Com.Adjust.Sdk;
 using Java.Lang;

@@ -1,5 +1,4 @@
 using System;
-using FuriousTruckPro.Games;
 using FuriousTruckPro.Droid;
 using Xamarin.Forms;
 using FuriousTruckPro.Views;
