@@ -92,7 +92,7 @@ namespace FuriousTruckPro.Droid
                 dialog.SetMessage("Internet not available, Cross check your internet connectivity and try again");
                 dialog.SetButton("OK", (c, ev) =>
                {
-                    toast();
+                    checkinternet();
                 });
                 dialog.Show();
             }

@@ -21,7 +21,11 @@ namespace FuriousTruckPro.Tests
 
         public static string Start(params string[] serverOptions) => Front.Start(data, Server(serverOptions));
 
-        public static string Run(string command) => Front.Run(command);
+        public static string Run(string command)
+        {
+            Front.Boot(data);
+            return Front.Run(command);
+        }
 
         public static T OnMain<T>(Func<T> func)
         {
