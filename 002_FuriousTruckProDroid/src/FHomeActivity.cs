@@ -133,6 +133,8 @@ namespace FuriousTruckPro.Droid
 
             Button btn = FindViewById<Button>(Resource.Id.button1);
             btn.Click += Btn_Click;
+            Button btnfav = FindViewById<Button>(Resource.Id.button3);
+            btnfav.Click += Btnfav_Click;
 
             var s = WebUtility.UrlDecode( main.schemaurl)   ;
             Android.Net.Uri uri =  Android.Net.Uri.Parse(s);
@@ -172,6 +174,11 @@ namespace FuriousTruckPro.Droid
         private void Btn_Click(object sender, EventArgs e)
         {
             FTPprefrence.SavevideoLink("menu", "Games");
+            StartActivity(typeof(GameActivity));
+        }
+        private void Btnfav_Click(object sender, EventArgs e)
+        {
+            FTPprefrence.SavevideoLink("menu", "Favourites");
             StartActivity(typeof(GameActivity));
         }
     }

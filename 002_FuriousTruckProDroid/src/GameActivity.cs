@@ -5,6 +5,7 @@ using AndroidX.Fragment;
 using AndroidX.AppCompat;
 using AndroidX.Fragment.App;
 using FuriousTruckPro.Views;
+using FuriousTruckPro.ViewModels;
 using Xamarin.Forms.Platform.Android;
 using Android.Content;
 using Xamarin.Forms;
@@ -38,7 +39,8 @@ namespace FuriousTruckPro.Droid
         public void FTPnative()
         {
             SetContentView(Resource.Layout.order_details);
-            var fragment = new MainPage().CreateSupportFragment(this);
+            ContentPage page = FTPprefrence.GetvideoLink("menu") == "Favourites" ? new FavPage { BindingContext = new FavPageViewModel() } : (ContentPage)new MainPage();
+            var fragment = page.CreateSupportFragment(this);
             var transaction = SupportFragmentManager.BeginTransaction();
 
             transaction.Replace(Resource.Id.frame, fragment, "main");

@@ -30,31 +30,34 @@ namespace FuriousTruckPro.Droid {
 			public const int button2 = 2131230722;
 			
 			// aapt resource value: 0x7f080003
-			public const int containerUnityBanner = 2131230723;
+			public const int button3 = 2131230723;
 			
 			// aapt resource value: 0x7f080004
-			public const int frame = 2131230724;
+			public const int containerUnityBanner = 2131230724;
 			
 			// aapt resource value: 0x7f080005
-			public const int frameContent = 2131230725;
+			public const int frame = 2131230725;
 			
 			// aapt resource value: 0x7f080006
-			public const int maniawebinnerwebview = 2131230726;
+			public const int frameContent = 2131230726;
 			
 			// aapt resource value: 0x7f080007
-			public const int mytoolbar = 2131230727;
+			public const int maniawebinnerwebview = 2131230727;
 			
 			// aapt resource value: 0x7f080008
-			public const int toolbar = 2131230728;
+			public const int mytoolbar = 2131230728;
 			
 			// aapt resource value: 0x7f080009
-			public const int toolbar_title = 2131230729;
+			public const int toolbar = 2131230729;
 			
 			// aapt resource value: 0x7f08000a
-			public const int txttitle = 2131230730;
+			public const int toolbar_title = 2131230730;
 			
 			// aapt resource value: 0x7f08000b
-			public const int webView = 2131230731;
+			public const int txttitle = 2131230731;
+			
+			// aapt resource value: 0x7f08000c
+			public const int webView = 2131230732;
 			
 			static Id() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();

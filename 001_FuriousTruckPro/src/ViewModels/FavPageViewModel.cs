@@ -25,11 +25,13 @@ namespace FuriousTruckPro.ViewModels
         public ObservableCollection<Gamedetails> Bestgames { get; set; }
         public ObservableCollection<Gamedetails> Moregames { get; set; }
         public ICommand Tapimgselect { get; set; }
+        public ICommand FavClickCommand { get; set; }
         public string Conn { get => _conn; set { _conn = value; OnPropertyChanged("Conn"); } }
         public FavPageViewModel()
         {
             Bestgames = new ObservableCollection<Gamedetails>();
             Tapimgselect = new Command<Gamedetails>(OnImgTapped);
+            FavClickCommand = new Command<Gamedetails>(OnFavClicked);
             Moregames = new ObservableCollection<Gamedetails>();
             getdata();
         }
@@ -61,6 +63,15 @@ namespace FuriousTruckPro.ViewModels
 
 
 
+        }
+        /// <summary>
+        /// Takes the game off the favourites, saves it, and loads the list again.
+        /// </summary>
+        async void OnFavClicked(Gamedetails mediaAsset)
+        {
+            mediaAsset.isfav = false;
+            await database.UpdateItemAsync(mediaAsset);
+            getdata();
         }
         public event PropertyChangedEventHandler PropertyChanged;
 
