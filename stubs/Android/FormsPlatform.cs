@@ -33,9 +33,9 @@ namespace Xamarin.Forms
 
             public Assembly[] GetAssemblies() => AppDomain.CurrentDomain.GetAssemblies();
 
-            public string GetHash(string input) => input.GetHashCode().ToString("x");
+            public string GetHash(string input) => GetMD5Hash(input);
 
-            public string GetMD5Hash(string input) => GetHash(input);
+            public string GetMD5Hash(string input) => Convert.ToHexString(System.Security.Cryptography.MD5.HashData(System.Text.Encoding.UTF8.GetBytes(input)));
 
             public double GetNamedSize(NamedSize size, Type targetElementType, bool useOldSizes) => 14;
 
@@ -43,13 +43,17 @@ namespace Xamarin.Forms
 
             public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) => new SizeRequest();
 
-            public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) => throw new NotSupportedException();
+            public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) => new System.Net.Http.HttpClient().GetStreamAsync(uri, cancellationToken);
 
             public IIsolatedStorageFile GetUserStoreForApplication() => new Store();
 
             public void OpenUriAction(Uri uri) => Phone.Happen("external intent: android.intent.action.VIEW " + uri);
 
-            public void StartTimer(TimeSpan interval, Func<bool> callback) => throw new NotSupportedException();
+            public void StartTimer(TimeSpan interval, Func<bool> callback)
+            {
+                Timer timer = null;
+                timer = new Timer(_ => Phone.Post(() => { if (!callback()) timer.Dispose(); }), null, interval, interval);
+            }
 
             public void QuitApplication() { }
         }
