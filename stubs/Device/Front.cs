@@ -68,12 +68,19 @@ namespace DeviceStandIn
                 case "open": Phone.Open(arg); break;
                 case "token": OnMain(() => { Firebase.Iid.FirebaseInstanceId.Instance.Token = arg; Messaging().OnNewToken(arg); }); break;
                 case "push": OnMain(() => Messaging().OnMessageReceived(Message(arg))); break;
-                case "notification": OnMain(() => Phone.StartActivity(Phone.Notifications.Last().ContentIntent.Intent)); break;
+                case "notification": OnMain(() => Open(Phone.Notifications.Last())); break;
                 default: throw new ArgumentException("no such command");
             }
         }
 
         static void OnMain(Action action) => Phone.OnMain<object>(() => { action(); return null; });
+
+        /// <summary>Opens a notification: its intent starts, and an auto-cancel one goes away.</summary>
+        static void Open(Notification notification)
+        {
+            if (notification.AutoCancel) Phone.Notifications.Remove(notification);
+            Phone.StartActivity(notification.ContentIntent.Intent);
+        }
 
         /// <summary>Taps the image of item n of a Forms list: its tap gesture's command.</summary>
         static void TapImage(string list, string n)
