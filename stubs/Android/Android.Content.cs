@@ -74,7 +74,7 @@ namespace Android.Content
         public string Action { get; }
         public Android.Net.Uri Data { get; }
         public Android.OS.Bundle Extras { get; private set; }
-        public ActivityFlags Flags { get; private set; }
+        internal ActivityFlags Flags;
 
         public Intent AddFlags(ActivityFlags flags)
         {
