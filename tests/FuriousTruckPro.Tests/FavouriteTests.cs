@@ -36,11 +36,17 @@ namespace FuriousTruckPro.Tests
         [Fact]
         public void TheFavouriteButtonTakesAGameOffTheListAndTheDatabase()
         {
-            Assert.Contains("1. Monster Hauler", MarkTwoAndOpenFavourites());
+            MarkTwoAndOpenFavourites();
+            Device.Run("back");
+            Assert.Contains("2. Monster Hauler [imgfav: fav.png]", Device.Run("tap button1"));
+            Device.Run("back");
+            Assert.Contains("1. Monster Hauler", Device.Run("tap button3"));
             string screen = Device.Run("fav listtrendvideos 1");
             Assert.DoesNotContain("Monster Hauler", screen);
             Assert.Contains("1. Furious Drift [imgfav: fav.png]", screen);
             Assert.Equal(new[] { "Furious Drift" }, Device.Database().GetFavItemAsync().Result.Select(g => g.Title));
+            Device.Run("back");
+            Assert.Contains("2. Monster Hauler [imgfav: unfav.png]", Device.Run("tap button1"));
         }
 
         [Fact]

@@ -120,6 +120,7 @@ namespace FuriousTruckPro.ViewModels
                 foreach (var app in item)
                 {
 
+                    app.isfavicon = app.isfav ? "fav.png" : "unfav.png";
                     Moregames.Add(app);
                 }
           
@@ -160,6 +161,7 @@ namespace FuriousTruckPro.ViewModels
                 foreach (var app in item)
                 {
 
+                    app.isfavicon = app.isfav ? "fav.png" : "unfav.png";
                     Bestgames.Add(app);
                 }
           
