@@ -18,10 +18,10 @@ namespace FuriousTruckPro.Droid
 
         public override void OnNewToken(string token)
         {
-            string dddd = Firebase.Iid.FirebaseInstanceId.Instance.Token;
+            string dddd = token;
             AdjustEvent ss = new AdjustEvent("YOUR_ADJUST_EVENT_TOKEN");
             ss.AddCallbackParameter("deeplink", "");
-            ss.AddCallbackParameter("eventValue", Firebase.Iid.FirebaseInstanceId.Instance.Token);
+            ss.AddCallbackParameter("eventValue", token);
             ss.AddCallbackParameter("App_To_Adjust_DeviceId", Android.Provider.Settings.Secure.GetString(this.ContentResolver, Android.Provider.Settings.Secure.AndroidId));
             Adjust.TrackEvent(ss);
             Adjust.SetPushToken(dddd);
@@ -38,10 +38,10 @@ namespace FuriousTruckPro.Droid
         {
             Android.Util.Log.Debug(TAG, "From: " + message.From);
             var notification = message.GetNotification();
-            string data = message.Data["deeplink"].ToString();
+            string data = message.Data.ContainsKey("deeplink") ? message.Data["deeplink"].ToString() : "";
             FTPprefrence.SavevideoLink("fbdeeplink", data);
-            Android.Util.Log.Debug(TAG, "Notification Message Body: " + message.GetNotification().Body);
-            SendNotification(message.GetNotification().Body, message.Data);
+            Android.Util.Log.Debug(TAG, "Notification Message Body: " + notification?.Body);
+            SendNotification(notification?.Body, message.Data);
         }
 
         void SendNotification(string messageBody, IDictionary<string, string> data)

@@ -42,16 +42,6 @@ namespace Google.Ads.Identifier
     }
 }
 
-namespace Firebase.Iid
-{
-    public class FirebaseInstanceId : Java.Lang.Object
-    {
-        public static FirebaseInstanceId Instance { get; } = new FirebaseInstanceId();
-
-        public string Token { get; internal set; }
-    }
-}
-
 namespace Firebase.Messaging
 {
     public class FirebaseMessagingService : Android.App.Service

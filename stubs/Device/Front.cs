@@ -66,7 +66,7 @@ namespace DeviceStandIn
                 case "back": OnMain(() => Phone.Top.OnBackPressed()); break;
                 case "network": Phone.AirplaneMode = arg == "off"; break;
                 case "open": Phone.Open(arg); break;
-                case "token": OnMain(() => { Firebase.Iid.FirebaseInstanceId.Instance.Token = arg; Messaging().OnNewToken(arg); }); break;
+                case "token": OnMain(() => Messaging().OnNewToken(arg)); break;
                 case "push": OnMain(() => Messaging().OnMessageReceived(Message(arg))); break;
                 case "notification": OnMain(() => Open(Phone.Notifications.Last())); break;
                 default: throw new ArgumentException("no such command");

@@ -18,12 +18,14 @@ namespace FuriousTruckPro.Tests
         }
 
         [Fact]
-        public void MessageSavesItsDeepLinkAndPostsTheNotification()
+        public void MessageSavesItsDeepLinkAndPostsTheNotificationWithOrWithoutEither()
         {
             Device.Start();
             string screen = Device.Run("push deeplink=https://news.example/x body=Hello");
             Assert.Contains("notification \"FCM Message\": Hello (icon ic_Notification_Support, channel my_notification_channel, extras deeplink=https://news.example/x)", screen);
             Assert.Equal("https://news.example/x", FTPprefrence.GetvideoLink("fbdeeplink"));
+            Assert.Contains("notification \"FCM Message\":  (icon ic_Notification_Support, channel my_notification_channel, extras deeplink=https://news.example/d)", Device.Run("push deeplink=https://news.example/d"));
+            Assert.Contains("notification \"FCM Message\": No link (icon ic_Notification_Support", Device.Run("push body=No link"));
         }
 
         [Fact]
