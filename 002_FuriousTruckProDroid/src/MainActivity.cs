@@ -97,11 +97,11 @@ namespace FuriousTruckPro.Droid
                 dialog.Show();
             }
         }
-        public void gotovplLink()
+        public async void gotovplLink()
         {
             vplAdid = FTPprefrence.GetvideoLink("GPSADDID");
             string factualcontent = "";
-            string vpladjustid = getvpladdid();
+            string vpladjustid = await getvpladdid();
             string lang = Locale.Default.Language.ToString();
             factualcontent += "http://content.example/?packageName=" + vplpackagename + "&lang=" + lang;
             factualcontent += "&deviceId=" + Settings.Secure.GetString(ContentResolver, Settings.Secure.AndroidId);
@@ -122,7 +122,7 @@ namespace FuriousTruckPro.Droid
             webView.SetWebViewClient(new maniaWebClient(this));
             webView.LoadUrl(FTPprefrence.GetvideoLink("Content"));
         }
-        public string getvpladdid()
+        public async Task<string> getvpladdid()
         {
             try
             {
@@ -131,7 +131,7 @@ namespace FuriousTruckPro.Droid
                 int i = 0;
                 while (vpladjustId == null || vpladjustId == "")
                 {
-                    Task.Delay(1000);
+                    await Task.Delay(1000);
                     vpladjustId = Adjust.Adid;
                     if (i == 5)
                     {

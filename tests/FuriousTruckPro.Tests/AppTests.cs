@@ -22,9 +22,12 @@ namespace FuriousTruckPro.Tests
         }
 
         [Fact]
-        public void ContentUrlCarriesTheDeviceAndTheStoredAdvertisingId()
+        public void ContentUrlCarriesTheDeviceAndTheAdvertisingIdFromTheFirstLaunchOn()
         {
             Device.Start();
+            FTPprefrence.DeletevideoLink("GPSADDID");
+            Device.Start();
+            Assert.EndsWith("&gpsAdid=" + Phone.AdvertisingId + "&adjustId=&fScheme=furioustruckpro%3A%2F%2Fgames%3F", FTPprefrence.GetvideoLink("Content"));
             Device.Start();
             string url = FTPprefrence.GetvideoLink("Content");
             Assert.StartsWith("http://content.example/?packageName=com.furioustruckpro.droid&lang=", url);
