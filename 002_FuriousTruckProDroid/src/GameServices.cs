@@ -12,10 +12,9 @@ namespace FuriousTruckPro.Droid
     public class GameServices : IGameService
     {
         /// <summary>
-        /// Captured once when the service is created, so later changes to GameActivity.instance do
-        /// not reach this field.
+        /// Read at each call, so it is the GameActivity that was created last.
         /// </summary>
-        private GameActivity game = GameActivity.instance;
+        private GameActivity game => GameActivity.instance;
         public void Gamelistpage(string des)
         {
         }

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Reflection;
 using System.Text;
+using System.Threading.Tasks;
 using Android.App;
 using Android.OS;
 using FuriousTruckPro.Models;
@@ -16,10 +17,10 @@ namespace FuriousTruckPro.Droid
         internal static readonly string CHANNEL_ID = "my_notification_channel";
         internal static readonly int NOTIFICATION_ID = 100;
 
-        protected override void OnCreate(Bundle savedInstanceState)
+        protected override async void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
-            getdata();
+            await getdata();
             bool ss = IsPlayServicesAvailable();
             CreateNotificationChannel();
             Android.Content.Intent intent = new Android.Content.Intent(this, typeof(MainActivity));
@@ -53,7 +54,7 @@ namespace FuriousTruckPro.Droid
             }
             return objects;
         }
-        private async void getdata()
+        private async Task getdata()
         {
             GameitemDatabase database = new GameitemDatabase();
             var ss = await database.GetItemsAsync("top");
