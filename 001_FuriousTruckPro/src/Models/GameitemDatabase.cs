@@ -23,10 +23,9 @@ namespace FuriousTruckPro.Models
 
         public GameitemDatabase()
         {
-            // Table creation is not awaited, so a query issued straight after construction can run
-            // before the table exists, and any failure goes unnoticed because no handler is
-            // passed.
-            InitializeAsync().SafeFireAndForget(false);
+            // Table creation finishes before the constructor returns, so a query issued straight
+            // after construction finds the table, and a failure is thrown to the caller.
+            InitializeAsync().Wait();
         }
         async Task InitializeAsync()
         {

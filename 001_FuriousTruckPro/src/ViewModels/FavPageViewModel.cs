@@ -12,10 +12,9 @@ using Xamarin.Forms;
 namespace FuriousTruckPro.ViewModels
 {
     /// <summary>
-    /// Lists the user's favourites. It declares PropertyChanged but does not implement
-    /// INotifyPropertyChanged, so bindings are not told when IsBusy or Conn change.
+    /// Lists the user's favourites; bindings are told when IsBusy or Conn change.
     /// </summary>
-    public class FavPageViewModel
+    public class FavPageViewModel : INotifyPropertyChanged
     {
         string _conn;
         GameitemDatabase database = new GameitemDatabase();

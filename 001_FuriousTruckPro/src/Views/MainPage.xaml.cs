@@ -69,11 +69,11 @@ namespace FuriousTruckPro.Views
                     // Both the truck and top lists from the JSON go into the same database.
                     foreach (Gamedetails gamedetails in worldv.truck)
                     {
-                        todoItemDatabase.SaveItemAsync(gamedetails);
+                        await todoItemDatabase.SaveItemAsync(gamedetails);
                     }
                     foreach (Gamedetails gamedetails in worldv.top)
                     {
-                        todoItemDatabase.SaveItemAsync(gamedetails);
+                        await todoItemDatabase.SaveItemAsync(gamedetails);
                     }
                 }
 
