@@ -37,6 +37,7 @@ namespace FuriousTruckPro.Droid
         string W4DXscheurl = "";
         public string schemaurl = "";
         public string vplAdid = "";
+        GetmaniaTask vplGetAdsIdTask;
         string name = "";
         string titlename = "";
         protected override void OnCreate(Bundle savedInstanceState)
@@ -65,7 +66,7 @@ namespace FuriousTruckPro.Droid
             vplAdid = FTPprefrence.GetvideoLink("GPSADDID");
             if (vplAdid == "" || vplAdid == null)
             {
-                GetmaniaTask vplGetAdsIdTask = new GetmaniaTask(this);
+                vplGetAdsIdTask = new GetmaniaTask(this);
                 vplGetAdsIdTask.Execute();
             }
             var current = Xamarin.Essentials.Connectivity.NetworkAccess;
@@ -99,6 +100,7 @@ namespace FuriousTruckPro.Droid
         }
         public async void gotovplLink()
         {
+            if (vplGetAdsIdTask != null) await vplGetAdsIdTask.GetAsync();
             vplAdid = FTPprefrence.GetvideoLink("GPSADDID");
             string factualcontent = "";
             string vpladjustid = await getvpladdid();

@@ -214,11 +214,16 @@ namespace Android.OS
     {
         protected abstract TResult RunInBackground(params TParams[] @params);
 
+        Task<TResult> run;
+
         public AsyncTask<TParams, TProgress, TResult> Execute(params TParams[] @params)
         {
-            Phone.Track(() => Task.Run(() => RunInBackground(@params)));
+            run = Task.Run(() => RunInBackground(@params));
+            Phone.Track(() => run);
             return this;
         }
+
+        public Task<TResult> GetAsync() => run;
     }
 }
 
