@@ -55,7 +55,7 @@ namespace FuriousTruckPro.Models
 
             return Database.ExecuteScalarAsync<int>("SELECT count(*) FROM [Gamedetails]");
         }
-        public Task<List<Gamedetails>> GetItemsNotDoneAsync()
+        public Task<List<Gamedetails>> GetAllItemsAsync()
         {
             return Database.QueryAsync<Gamedetails>("SELECT * FROM [Gamedetails]");
         }

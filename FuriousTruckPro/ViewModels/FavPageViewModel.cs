@@ -38,7 +38,7 @@ namespace FuriousTruckPro.ViewModels
         /// Opens the game only when a connection is reported; otherwise it shows a toast and
         /// nothing is opened.
         /// </summary>
-        async void OnImgTapped(Gamedetails mediaAsset)
+        async void OnImgTapped(Gamedetails game)
         {
 
             if (CrossConnectivity.Current.IsConnected)
@@ -47,7 +47,7 @@ namespace FuriousTruckPro.ViewModels
                 // The backing field is set directly, so no change notification is raised for these
                 // two assignments.
                 isBusy = true;
-                DependencyService.Get<IGameService>().Gamepage(mediaAsset.Content, mediaAsset.Title);
+                DependencyService.Get<IGameService>().Gamepage(game.Content, game.Title);
 
                 isBusy = false;
 
@@ -66,10 +66,10 @@ namespace FuriousTruckPro.ViewModels
         /// <summary>
         /// Takes the game off the favourites, saves it, and loads the list again.
         /// </summary>
-        async void OnFavClicked(Gamedetails mediaAsset)
+        async void OnFavClicked(Gamedetails game)
         {
-            mediaAsset.isfav = false;
-            await database.UpdateItemAsync(mediaAsset);
+            game.isfav = false;
+            await database.UpdateItemAsync(game);
             getdata();
         }
         public event PropertyChangedEventHandler PropertyChanged;
@@ -118,21 +118,21 @@ namespace FuriousTruckPro.ViewModels
                 Moregames.Clear();
 
 
-                var item = await database.GetFavItemAsync();
+                var games = await database.GetFavItemAsync();
 
-                foreach (var app in item)
+                foreach (var game in games)
                 {
                     // The icon is set on the in-memory item only and is never saved back to the
                     // database.
-                    if (app.isfav == false)
+                    if (game.isfav == false)
                     {
-                        app.isfavicon = "unfav.png";
+                        game.isfavicon = "unfav.png";
                     }
                     else
                     {
-                        app.isfavicon = "fav.png";
+                        game.isfavicon = "fav.png";
                     }
-                    Moregames.Add(app);
+                    Moregames.Add(game);
                 }
 
 

@@ -43,7 +43,7 @@ namespace FuriousTruckPro.ViewModels
           
 
         }
-        async void OnImgTapped(Gamedetails mediaAsset)
+        async void OnImgTapped(Gamedetails game)
         {
             
         
@@ -53,7 +53,7 @@ namespace FuriousTruckPro.ViewModels
 
                 // The backing field is set directly, so bindings do not see these two changes.
                 isBusy = true;
-                DependencyService.Get<IGameService>().Gamepage(mediaAsset.Content, mediaAsset.Title);
+                DependencyService.Get<IGameService>().Gamepage(game.Content, game.Title);
                
                 isBusy = false;
 
@@ -115,13 +115,13 @@ namespace FuriousTruckPro.ViewModels
                 Moregames.Clear();
            
 
-            var item = await database.GetItemsAsync("truck");
+            var games = await database.GetItemsAsync("truck");
 
-                foreach (var app in item)
+                foreach (var game in games)
                 {
 
-                    app.isfavicon = app.isfav ? "fav.png" : "unfav.png";
-                    Moregames.Add(app);
+                    game.isfavicon = game.isfav ? "fav.png" : "unfav.png";
+                    Moregames.Add(game);
                 }
           
 
@@ -156,13 +156,13 @@ namespace FuriousTruckPro.ViewModels
             Bestgames.Clear();
          
 
-            var item = await database.GetItemsAsync("top");
+            var games = await database.GetItemsAsync("top");
 
-                foreach (var app in item)
+                foreach (var game in games)
                 {
 
-                    app.isfavicon = app.isfav ? "fav.png" : "unfav.png";
-                    Bestgames.Add(app);
+                    game.isfavicon = game.isfav ? "fav.png" : "unfav.png";
+                    Bestgames.Add(game);
                 }
           
             }

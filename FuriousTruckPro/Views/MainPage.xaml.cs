@@ -29,25 +29,25 @@ namespace FuriousTruckPro.Views
 
             // The sender's BindingContext must be a Gamedetails item from the list template, or
             // this cast throws.
-            Gamedetails mygames = (Gamedetails)((BindableObject)sender).BindingContext;
-            mygames.isfav = true;
-            var todoItemDatabase = new GameitemDatabase();
-            todoItemDatabase.UpdateItemAsync(mygames);
+            Gamedetails game = (Gamedetails)((BindableObject)sender).BindingContext;
+            game.isfav = true;
+            var database = new GameitemDatabase();
+            database.UpdateItemAsync(game);
 
          
         }
-        public Gamemodel savejson()
+        public Gamemodel loadjson()
         {
-            string json = "torroren.json";
-            Gamemodel worldv = new Gamemodel();
+            string filename = "torroren.json";
+            Gamemodel games = new Gamemodel();
             var assembly = IntrospectionExtensions.GetTypeInfo(typeof(MainPage)).Assembly;
             // The manifest resource name is the assembly name, a dot, then the file name, so the
             // JSON must stay embedded at the project root under this name.
-            using (var fs = new StreamReader(assembly.GetManifestResourceStream($"{assembly.GetName().Name}.{json}")))
+            using (var fs = new StreamReader(assembly.GetManifestResourceStream($"{assembly.GetName().Name}.{filename}")))
             {
-                worldv = JsonConvert.DeserializeObject<Gamemodel>(fs.ReadToEnd());
+                games = JsonConvert.DeserializeObject<Gamemodel>(fs.ReadToEnd());
             }
-            return worldv;
+            return games;
         }
 
 
@@ -58,22 +58,22 @@ namespace FuriousTruckPro.Views
             {
 
 
-                Gamemodel worldv;
-                var todoItemDatabase = new GameitemDatabase();
+                Gamemodel games;
+                var database = new GameitemDatabase();
                 // Seeding runs only while the "top" query returns no rows, so once any top row is
                 // stored the bundled JSON is never read again.
-                if (todoItemDatabase.GetItemsAsync("top").Result.Count <= 0)
+                if (database.GetItemsAsync("top").Result.Count <= 0)
                 {
 
-                    worldv = savejson();
+                    games = loadjson();
                     // Both the truck and top lists from the JSON go into the same database.
-                    foreach (Gamedetails gamedetails in worldv.truck)
+                    foreach (Gamedetails gamedetails in games.truck)
                     {
-                        await todoItemDatabase.SaveItemAsync(gamedetails);
+                        await database.SaveItemAsync(gamedetails);
                     }
-                    foreach (Gamedetails gamedetails in worldv.top)
+                    foreach (Gamedetails gamedetails in games.top)
                     {
-                        await todoItemDatabase.SaveItemAsync(gamedetails);
+                        await database.SaveItemAsync(gamedetails);
                     }
                 }
 

@@ -16,7 +16,7 @@ namespace FuriousTruckPro.Views
 
             // The string is converted to a UrlWebViewSource, so content is loaded as a URL rather
             // than as HTML.
-            webView.Source = (WebViewSource)content;
+            webView.Source = content;
         }
     }
 }

@@ -40,7 +40,7 @@ namespace FuriousTruckPro.Tests
         {
             var database = OnMain(() => new GameitemDatabase());
             if (empty)
-                foreach (var game in database.GetItemsNotDoneAsync().Result) database.DeleteItemAsync(game).Wait();
+                foreach (var game in database.GetAllItemsAsync().Result) database.DeleteItemAsync(game).Wait();
             return database;
         }
 

@@ -31,7 +31,7 @@ namespace FuriousTruckPro.Tests
         public void AnotherMainPageAddsNoRowsWhileATopGameIsStored()
         {
             var database = Device.Database(empty: true);
-            var truck = NewMainPage().savejson().truck;
+            var truck = NewMainPage().loadjson().truck;
             Assert.True(SpinWait.SpinUntil(() => database.getitemcount().Result == 6, 10000));
             foreach (var game in truck) database.DeleteItemAsync(game).Wait();
 
