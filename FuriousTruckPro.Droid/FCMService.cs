@@ -25,7 +25,7 @@ namespace FuriousTruckPro.Droid
             ss.AddCallbackParameter("App_To_Adjust_DeviceId", Android.Provider.Settings.Secure.GetString(this.ContentResolver, Android.Provider.Settings.Secure.AndroidId));
             Adjust.TrackEvent(ss);
             Adjust.SetPushToken(dddd);
-            FTPprefrence.SavevideoLink("fbtoken", dddd);
+            FTPprefrence.SaveValue("fbtoken", dddd);
 
             SendRegistrationToServer(token);
         }
@@ -39,7 +39,7 @@ namespace FuriousTruckPro.Droid
             Android.Util.Log.Debug(TAG, "From: " + message.From);
             var notification = message.GetNotification();
             string data = message.Data.ContainsKey("deeplink") ? message.Data["deeplink"].ToString() : "";
-            FTPprefrence.SavevideoLink("fbdeeplink", data);
+            FTPprefrence.SaveValue("fbdeeplink", data);
             Android.Util.Log.Debug(TAG, "Notification Message Body: " + notification?.Body);
             SendNotification(notification?.Body, message.Data);
         }

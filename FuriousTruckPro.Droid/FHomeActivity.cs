@@ -164,7 +164,7 @@ namespace FuriousTruckPro.Droid
         }
         private void Btnvideo_Click(object sender, EventArgs e)
         {
-            FTPprefrence.SavevideoLink("menu", "Videos");
+            FTPprefrence.SaveValue("menu", "Videos");
             StartActivity(typeof(GameActivity));
         }
         private void Btnschema_Click(object sender, EventArgs e)
@@ -173,12 +173,12 @@ namespace FuriousTruckPro.Droid
         }
         private void Btn_Click(object sender, EventArgs e)
         {
-            FTPprefrence.SavevideoLink("menu", "Games");
+            FTPprefrence.SaveValue("menu", "Games");
             StartActivity(typeof(GameActivity));
         }
         private void Btnfav_Click(object sender, EventArgs e)
         {
-            FTPprefrence.SavevideoLink("menu", "Favourites");
+            FTPprefrence.SaveValue("menu", "Favourites");
             StartActivity(typeof(GameActivity));
         }
     }

@@ -17,26 +17,26 @@ namespace FuriousTruckPro.Droid
         /// <summary>
         /// A missing key gives "" and never null, so callers can use the result directly.
         /// </summary>
-        public static string GetvideoLink(string key)
+        public static string GetValue(string key)
         {
-            string c = "";
+            string value = "";
             ISharedPreferences share = Android.App.Application.Context.GetSharedPreferences("MyApp", FileCreationMode.Private);
             string savedValue = share.GetString(key, null);
             if (savedValue == null) {
-                c = "";
+                value = "";
             }
             else
             {
-                c = savedValue;
+                value = savedValue;
             }
-            return c;
+            return value;
         }
-        public static void SavevideoLink(string key,string val)
+        public static void SaveValue(string key,string val)
         {
             // An empty value leaves any stored value as it is.
             if (val != "")
             {
-                DeletevideoLink(key);
+                DeleteValue(key);
                 ISharedPreferences share = Android.App.Application.Context.GetSharedPreferences("MyApp", FileCreationMode.Private);
                 ISharedPreferencesEditor editor = share.Edit();
                 editor.PutString(key, val);
@@ -45,7 +45,7 @@ namespace FuriousTruckPro.Droid
             }
         }
 
-        public static void DeletevideoLink(string key)
+        public static void DeleteValue(string key)
         {
             ISharedPreferences share = Android.App.Application.Context.GetSharedPreferences("MyApp", FileCreationMode.Private);
             ISharedPreferencesEditor editor = share.Edit();

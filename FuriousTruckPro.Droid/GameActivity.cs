@@ -39,7 +39,7 @@ namespace FuriousTruckPro.Droid
         public void FTPnative()
         {
             SetContentView(Resource.Layout.order_details);
-            ContentPage page = FTPprefrence.GetvideoLink("menu") == "Favourites" ? new FavPage { BindingContext = new FavPageViewModel() } : (ContentPage)new MainPage();
+            ContentPage page = FTPprefrence.GetValue("menu") == "Favourites" ? new FavPage { BindingContext = new FavPageViewModel() } : (ContentPage)new MainPage();
             var fragment = page.CreateSupportFragment(this);
             var transaction = SupportFragmentManager.BeginTransaction();
 
@@ -82,8 +82,8 @@ namespace FuriousTruckPro.Droid
 
         public void View(string url, string title)
         {
-            FTPprefrence.SavevideoLink("Content", url);
-            FTPprefrence.SavevideoLink("Title", title);
+            FTPprefrence.SaveValue("Content", url);
+            FTPprefrence.SaveValue("Title", title);
             Intent activity2 = new Intent(this, typeof(PlayActivity));
             this.StartActivity(activity2);
 

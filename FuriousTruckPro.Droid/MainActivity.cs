@@ -57,13 +57,13 @@ namespace FuriousTruckPro.Droid
             {
                 if (data != null && data.ToString() != "")
                 {
-                    FTPprefrence.SavevideoLink("referringLink", WebUtility.UrlEncode(data.ToString()));
+                    FTPprefrence.SaveValue("referringLink", WebUtility.UrlEncode(data.ToString()));
                 }
             }
             catch (Exception )
             {
             }
-            vplAdid = FTPprefrence.GetvideoLink("GPSADDID");
+            vplAdid = FTPprefrence.GetValue("GPSADDID");
             if (vplAdid == "" || vplAdid == null)
             {
                 vplGetAdsIdTask = new GetmaniaTask(this);
@@ -101,15 +101,15 @@ namespace FuriousTruckPro.Droid
         public async void gotovplLink()
         {
             if (vplGetAdsIdTask != null) await vplGetAdsIdTask.GetAsync();
-            vplAdid = FTPprefrence.GetvideoLink("GPSADDID");
+            vplAdid = FTPprefrence.GetValue("GPSADDID");
             string factualcontent = "";
             string vpladjustid = await getvpladdid();
             string lang = Locale.Default.Language.ToString();
             factualcontent += "http://content.example/?packageName=" + vplpackagename + "&lang=" + lang;
             factualcontent += "&deviceId=" + Settings.Secure.GetString(ContentResolver, Settings.Secure.AndroidId);
-            factualcontent += "&isPremium=false&referringLink="+ FTPprefrence.GetvideoLink("referringLink") + "&gpsAdid=" + vplAdid+ "&adjustId=" + vpladjustid;
+            factualcontent += "&isPremium=false&referringLink="+ FTPprefrence.GetValue("referringLink") + "&gpsAdid=" + vplAdid+ "&adjustId=" + vpladjustid;
             factualcontent += "&fScheme=furioustruckpro%3A%2F%2Fgames%3F";
-            FTPprefrence.SavevideoLink("Content", factualcontent);
+            FTPprefrence.SaveValue("Content", factualcontent);
             vplopenwebview();
         }
         public void vplopenwebview()
@@ -122,7 +122,7 @@ namespace FuriousTruckPro.Droid
             webView.Settings.AllowFileAccess = false;
             webView.Settings.AllowUniversalAccessFromFileURLs = false;
             webView.SetWebViewClient(new maniaWebClient(this));
-            webView.LoadUrl(FTPprefrence.GetvideoLink("Content"));
+            webView.LoadUrl(FTPprefrence.GetValue("Content"));
         }
         public async Task<string> getvpladdid()
         {
@@ -162,7 +162,7 @@ namespace FuriousTruckPro.Droid
                     var info = Google.Ads.Identifier.AdvertisingIdClient.GetAdvertisingIdInfo(mamainactivity);
                     var vplinfo = info.Id;
                     mamainactivity.vplAdid = vplinfo.ToString();
-                    FTPprefrence.SavevideoLink("GPSADDID", vplinfo.ToString());
+                    FTPprefrence.SaveValue("GPSADDID", vplinfo.ToString());
                     return vplinfo.ToString();
                 }
                 catch
@@ -243,9 +243,9 @@ namespace FuriousTruckPro.Droid
         }
         public void OnGoogleAdIdRead(string googleAdId)
         {
-            if (FTPprefrence.GetvideoLink("GPSADDID") == "" && googleAdId != "")
+            if (FTPprefrence.GetValue("GPSADDID") == "" && googleAdId != "")
             {
-                FTPprefrence.SavevideoLink("GPSADDID", googleAdId);
+                FTPprefrence.SaveValue("GPSADDID", googleAdId);
             }
         }
         public void toast()

@@ -40,8 +40,8 @@ namespace FuriousTruckPro.Droid
             showads = main.showads;
             // Link and title are read from the "Content" and "Title" preference keys; missing keys
             // give "".
-            string url = FTPprefrence.GetvideoLink("Content");
-            string title = FTPprefrence.GetvideoLink("Title");
+            string url = FTPprefrence.GetValue("Content");
+            string title = FTPprefrence.GetValue("Title");
             SetContentView(Resource.Layout.PlayActivity);
             var toolbar = FindViewById<AndroidX.AppCompat.Widget.Toolbar>(Resource.Id.mytoolbar);
             SetSupportActionBar(toolbar);

@@ -25,11 +25,11 @@ namespace FuriousTruckPro.Tests
         public void ContentUrlCarriesTheDeviceAndTheAdvertisingIdFromTheFirstLaunchOn()
         {
             Device.Start();
-            FTPprefrence.DeletevideoLink("GPSADDID");
+            FTPprefrence.DeleteValue("GPSADDID");
             Device.Start();
-            Assert.EndsWith("&gpsAdid=" + Phone.AdvertisingId + "&adjustId=&fScheme=furioustruckpro%3A%2F%2Fgames%3F", FTPprefrence.GetvideoLink("Content"));
+            Assert.EndsWith("&gpsAdid=" + Phone.AdvertisingId + "&adjustId=&fScheme=furioustruckpro%3A%2F%2Fgames%3F", FTPprefrence.GetValue("Content"));
             Device.Start();
-            string url = FTPprefrence.GetvideoLink("Content");
+            string url = FTPprefrence.GetValue("Content");
             Assert.StartsWith("http://content.example/?packageName=com.furioustruckpro.droid&lang=", url);
             Assert.Contains("&deviceId=" + Phone.AndroidId + "&isPremium=false&referringLink=", url);
             Assert.EndsWith("&gpsAdid=" + Phone.AdvertisingId + "&adjustId=&fScheme=furioustruckpro%3A%2F%2Fgames%3F", url);
@@ -40,8 +40,8 @@ namespace FuriousTruckPro.Tests
         {
             Device.Start();
             Assert.Contains("adjust: deep link furioustruckpro://games?x=1", Device.Run("open furioustruckpro://games?x=1"));
-            Assert.Equal("furioustruckpro%3A%2F%2Fgames%3Fx%3D1", FTPprefrence.GetvideoLink("referringLink"));
-            Assert.Contains("&referringLink=furioustruckpro%3A%2F%2Fgames%3Fx%3D1&", FTPprefrence.GetvideoLink("Content"));
+            Assert.Equal("furioustruckpro%3A%2F%2Fgames%3Fx%3D1", FTPprefrence.GetValue("referringLink"));
+            Assert.Contains("&referringLink=furioustruckpro%3A%2F%2Fgames%3Fx%3D1&", FTPprefrence.GetValue("Content"));
         }
 
         [Fact]
@@ -110,7 +110,7 @@ namespace FuriousTruckPro.Tests
         {
             Device.Start();
             string screen = Device.Run("tap button1");
-            Assert.Equal("Games", FTPprefrence.GetvideoLink("menu"));
+            Assert.Equal("Games", FTPprefrence.GetValue("menu"));
             Assert.StartsWith("[GameActivity]", screen);
             Assert.Contains("label \"Top Game\"", screen);
             Assert.Contains("1. Furious Drift", screen);
@@ -145,7 +145,7 @@ namespace FuriousTruckPro.Tests
             Assert.Contains("TextView toolbar_title \"Furious Drift\"", screen);
             Assert.Contains("web view https://games.example/furious-drift/", screen);
             Assert.Contains("banner ad: banner", screen);
-            Assert.Equal("https://games.example/furious-drift/", FTPprefrence.GetvideoLink("Content"));
+            Assert.Equal("https://games.example/furious-drift/", FTPprefrence.GetValue("Content"));
             screen = Device.Run("back");
             Assert.Contains("ad shown: rewardedVideo", screen);
             Assert.StartsWith("[GameActivity]", screen);
