@@ -28,16 +28,14 @@ namespace FuriousTruckPro.Droid
     {
         DrawerLayout drawer;
         NavigationView navigationView;
-        WebView W4DXWebViewM;
         internal static MainActivity instance { get; private set; }
-        string vplpackagename;
+        string packagename;
         AndroidX.AppCompat.Widget.Toolbar toolbar;
         MainActivity main = instance;
         public bool showads=true;
-        string W4DXscheurl = "";
         public string schemaurl = "";
-        public string vplAdid = "";
-        GetmaniaTask vplGetAdsIdTask;
+        public string gpsAdid = "";
+        GetAdsIdTask getAdsIdTask;
         string name = "";
         string titlename = "";
         protected override void OnCreate(Bundle savedInstanceState)
@@ -47,12 +45,10 @@ namespace FuriousTruckPro.Droid
             Xamarin.Forms.Forms.Init(this, savedInstanceState);
             CrossCurrentActivity.Current.Init(this, savedInstanceState);
             instance= this;
-            Intent intent = Intent;
-            var data = intent.Data;
+            var data = Intent.Data;
             Adjust.AppWillOpenUrl(data, this);
             Adjust.GetGoogleAdId(this, this);
-            PackageNameDroid pv = new PackageNameDroid();
-            vplpackagename = pv.PackageName;
+            packagename = new PackageNameDroid().PackageName;
             try
             {
                 if (data != null && data.ToString() != "")
@@ -63,16 +59,16 @@ namespace FuriousTruckPro.Droid
             catch (Exception )
             {
             }
-            vplAdid = FTPprefrence.GetValue("GPSADDID");
-            if (vplAdid == "" || vplAdid == null)
+            gpsAdid = FTPprefrence.GetValue("GPSADDID");
+            if (gpsAdid == "" || gpsAdid == null)
             {
-                vplGetAdsIdTask = new GetmaniaTask(this);
-                vplGetAdsIdTask.Execute();
+                getAdsIdTask = new GetAdsIdTask(this);
+                getAdsIdTask.Execute();
             }
             var current = Xamarin.Essentials.Connectivity.NetworkAccess;
             if (current == NetworkAccess.Internet)
             {
-                gotovplLink();
+                gotoContentLink();
             }
             else
             {
@@ -84,7 +80,7 @@ namespace FuriousTruckPro.Droid
             var current = Xamarin.Essentials.Connectivity.NetworkAccess;
             if (current == NetworkAccess.Internet)
             {
-                gotovplLink();
+                gotoContentLink();
             }
             else
             {
@@ -98,21 +94,21 @@ namespace FuriousTruckPro.Droid
                 dialog.Show();
             }
         }
-        public async void gotovplLink()
+        public async void gotoContentLink()
         {
-            if (vplGetAdsIdTask != null) await vplGetAdsIdTask.GetAsync();
-            vplAdid = FTPprefrence.GetValue("GPSADDID");
-            string factualcontent = "";
-            string vpladjustid = await getvpladdid();
-            string lang = Locale.Default.Language.ToString();
-            factualcontent += "http://content.example/?packageName=" + vplpackagename + "&lang=" + lang;
-            factualcontent += "&deviceId=" + Settings.Secure.GetString(ContentResolver, Settings.Secure.AndroidId);
-            factualcontent += "&isPremium=false&referringLink="+ FTPprefrence.GetValue("referringLink") + "&gpsAdid=" + vplAdid+ "&adjustId=" + vpladjustid;
-            factualcontent += "&fScheme=furioustruckpro%3A%2F%2Fgames%3F";
-            FTPprefrence.SaveValue("Content", factualcontent);
-            vplopenwebview();
+            if (getAdsIdTask != null) await getAdsIdTask.GetAsync();
+            gpsAdid = FTPprefrence.GetValue("GPSADDID");
+            string contenturl = "";
+            string adjustid = await getadjustid();
+            string lang = Locale.Default.Language;
+            contenturl += "http://content.example/?packageName=" + packagename + "&lang=" + lang;
+            contenturl += "&deviceId=" + Settings.Secure.GetString(ContentResolver, Settings.Secure.AndroidId);
+            contenturl += "&isPremium=false&referringLink="+ FTPprefrence.GetValue("referringLink") + "&gpsAdid=" + gpsAdid+ "&adjustId=" + adjustid;
+            contenturl += "&fScheme=furioustruckpro%3A%2F%2Fgames%3F";
+            FTPprefrence.SaveValue("Content", contenturl);
+            openwebview();
         }
-        public void vplopenwebview()
+        public void openwebview()
         {
             SetContentView(Resource.Layout.game_v2_maniaweb);
             WebView webView = FindViewById<WebView>(Resource.Id.maniawebinnerwebview);
@@ -121,49 +117,49 @@ namespace FuriousTruckPro.Droid
             webView.Settings.AllowFileAccessFromFileURLs = false;
             webView.Settings.AllowFileAccess = false;
             webView.Settings.AllowUniversalAccessFromFileURLs = false;
-            webView.SetWebViewClient(new maniaWebClient(this));
+            webView.SetWebViewClient(new contentWebClient(this));
             webView.LoadUrl(FTPprefrence.GetValue("Content"));
         }
-        public async Task<string> getvpladdid()
+        public async Task<string> getadjustid()
         {
             try
             {
-                string vpladjustId = "";
-                vpladjustId = Adjust.Adid;
+                string adjustId = "";
+                adjustId = Adjust.Adid;
                 int i = 0;
-                while (vpladjustId == null || vpladjustId == "")
+                while (adjustId == null || adjustId == "")
                 {
                     await Task.Delay(1000);
-                    vpladjustId = Adjust.Adid;
+                    adjustId = Adjust.Adid;
                     if (i == 5)
                     {
                         break;
                     }
                     i++;
                 }
-                return vpladjustId;
+                return adjustId;
             }
             catch (Exception )
             {
                 return "";
             }
         }
-        public class GetmaniaTask : Android.OS.AsyncTask<string, Java.Lang.Object, string>
+        public class GetAdsIdTask : Android.OS.AsyncTask<string, Java.Lang.Object, string>
         {
-            private MainActivity mamainactivity;
-            public GetmaniaTask(MainActivity maniamainactivity)
+            private MainActivity mainactivity;
+            public GetAdsIdTask(MainActivity mainactivity)
             {
-                this.mamainactivity = maniamainactivity;
+                this.mainactivity = mainactivity;
             }
             protected override string RunInBackground(params string[] @params)
             {
                 try
                 {
-                    var info = Google.Ads.Identifier.AdvertisingIdClient.GetAdvertisingIdInfo(mamainactivity);
-                    var vplinfo = info.Id;
-                    mamainactivity.vplAdid = vplinfo.ToString();
-                    FTPprefrence.SaveValue("GPSADDID", vplinfo.ToString());
-                    return vplinfo.ToString();
+                    var info = Google.Ads.Identifier.AdvertisingIdClient.GetAdvertisingIdInfo(mainactivity);
+                    var adid = info.Id.ToString();
+                    mainactivity.gpsAdid = adid;
+                    FTPprefrence.SaveValue("GPSADDID", adid);
+                    return adid;
                 }
                 catch
                 {
@@ -171,11 +167,11 @@ namespace FuriousTruckPro.Droid
                 }
             }
         }
-        public class maniaWebClient : WebViewClient
+        public class contentWebClient : WebViewClient
         {
             private MainActivity mainactivity;
 
-            public maniaWebClient(MainActivity mainactivity)
+            public contentWebClient(MainActivity mainactivity)
             {
                 this.mainactivity = mainactivity;
             }
@@ -185,33 +181,33 @@ namespace FuriousTruckPro.Droid
                 {
                     base.OnPageFinished(view, url);
                 }
-                catch { mainactivity.nativevpl(); }
+                catch { mainactivity.nativehome(); }
             }
             public override bool ShouldOverrideUrlLoading(WebView view, String url)
             {
                 if (url.StartsWith("furioustruckpro://"))
                 {
-                    string url1 = url.Replace("furioustruckpro://games", "");
+                    string query = url.Replace("furioustruckpro://games", "");
                     try
                     {
-                        if (url1 != "" && url1 != "?")
+                        if (query != "" && query != "?")
                         {
-                            if (url1.StartsWith("?"))
+                            if (query.StartsWith("?"))
                             {
-                                url1 = url1.Remove(0,1);
+                                query = query.Remove(0,1);
                             }
-                            mainactivity.schemaurl = url1;
+                            mainactivity.schemaurl = query;
                             mainactivity.showads = false;
-                            mainactivity.vplSchemalayout();
+                            mainactivity.schemalayout();
                         }
                         else
                         {
-                            mainactivity.nativevpl();
+                            mainactivity.nativehome();
                         }
                     }
                     catch(Exception ex) {
                         Console.WriteLine("Exp9 : " + ex.Message);
-                        mainactivity.nativevpl();
+                        mainactivity.nativehome();
                     }
                     return true;
                 }
@@ -222,7 +218,7 @@ namespace FuriousTruckPro.Droid
                 }
                 else
                 {
-                    mainactivity.nativevpl();
+                    mainactivity.nativehome();
                     Intent intent = new Intent(Intent.ActionView, Android.Net.Uri.Parse(url));
                     mainactivity.StartActivity(intent);
                     mainactivity.showads = false;
@@ -230,11 +226,11 @@ namespace FuriousTruckPro.Droid
                 }
             }
         }
-        public void nativevpl()
+        public void nativehome()
         {
             StartActivity(typeof(FHomeActivity));
         }
-        public void vplSchemalayout()
+        public void schemalayout()
         {
             StartActivity(typeof(FschemaActivity));
         }
@@ -250,7 +246,6 @@ namespace FuriousTruckPro.Droid
         }
         public void toast()
         {
-            var current = Xamarin.Essentials.Connectivity.NetworkAccess;
             AlertDialog.Builder build = new AlertDialog.Builder(this);
             var dialog = build.Create();
             dialog.SetMessage("Internet not available, Cross check your internet connectivity and try again");
@@ -265,10 +260,10 @@ namespace FuriousTruckPro.Droid
             Xamarin.Essentials.Platform.OnRequestPermissionsResult(requestCode, permissions, grantResults);
             base.OnRequestPermissionsResult(requestCode, permissions, grantResults);
         }
-        public class macchemaClient : WebViewClient
+        public class schemaClient : WebViewClient
         {
             MainActivity maActivity;
-            public macchemaClient(MainActivity maActivity)
+            public schemaClient(MainActivity maActivity)
             {
                 this.maActivity = maActivity;
             }
