@@ -21,7 +21,7 @@ namespace FuriousTruckPro.Droid
         {
             base.OnCreate(savedInstanceState);
             await getdata();
-            bool ss = IsPlayServicesAvailable();
+            IsPlayServicesAvailable();
             CreateNotificationChannel();
             Android.Content.Intent intent = new Android.Content.Intent(this, typeof(MainActivity));
             StartActivity(intent);
@@ -33,41 +33,40 @@ namespace FuriousTruckPro.Droid
                     {
                         OpenBrowser(this.Intent.Extras.GetString("deeplink").ToString());
                     }
-                    var value = this.Intent.Extras.GetString(key);
                 }
             }
 
         }
 
-        public Gamemodel savejson()
+        public Gamemodel loadjson()
         {
             string filename = "torroren.json";
-            Gamemodel objects = new Gamemodel();
+            Gamemodel games = new Gamemodel();
 
             var assembly = typeof(MainPage).GetTypeInfo().Assembly;
             Stream stream = assembly.GetManifestResourceStream(assembly.GetName().Name + "." + filename);
             using (var reader = new System.IO.StreamReader(stream))
             {
                 var json = reader.ReadToEnd();
-                objects = JsonConvert.DeserializeObject<Gamemodel>(json);
+                games = JsonConvert.DeserializeObject<Gamemodel>(json);
 
             }
-            return objects;
+            return games;
         }
         private async Task getdata()
         {
             GameitemDatabase database = new GameitemDatabase();
-            var ss = await database.GetItemsAsync("top");
-            if (ss.Count <= 0)
+            var topgames = await database.GetItemsAsync("top");
+            if (topgames.Count <= 0)
             {
-                Gamemodel oo = savejson();
-                foreach (var item in oo.truck)
+                Gamemodel games = loadjson();
+                foreach (var item in games.truck)
                 {
-                    var result = await database.SaveItemAsync(item);
+                    await database.SaveItemAsync(item);
                 }
-                foreach (var item in oo.top)
+                foreach (var item in games.top)
                 {
-                    var result = await database.SaveItemAsync(item);
+                    await database.SaveItemAsync(item);
                 }
             }
         }
@@ -87,7 +86,7 @@ namespace FuriousTruckPro.Droid
         void CreateNotificationChannel()
         {
             // NotificationChannels are required for Notifications on O (API 26) and above.
-            if ((int)Build.VERSION.SdkInt < 26)
+            if (Build.VERSION.SdkInt < BuildVersionCodes.O)
             {
                 // Notification channels are new in API 26 (and not a part of the
                 // support library). There is no need to create a notification
@@ -109,8 +108,7 @@ namespace FuriousTruckPro.Droid
         {
             try
             {
-                string url = uri;
-                Android.Content.Intent chrome = new Android.Content.Intent(Android.Content.Intent.ActionView,  Android.Net.Uri.Parse(url));
+                Android.Content.Intent chrome = new Android.Content.Intent(Android.Content.Intent.ActionView,  Android.Net.Uri.Parse(uri));
 
                 StartActivity(Android.Content.Intent.CreateChooser(chrome, "Browse with"));
             }
