@@ -18,14 +18,13 @@ namespace FuriousTruckPro.Droid
 
         public override void OnNewToken(string token)
         {
-            string dddd = token;
-            AdjustEvent ss = new AdjustEvent("YOUR_ADJUST_EVENT_TOKEN");
-            ss.AddCallbackParameter("deeplink", "");
-            ss.AddCallbackParameter("eventValue", token);
-            ss.AddCallbackParameter("App_To_Adjust_DeviceId", Android.Provider.Settings.Secure.GetString(this.ContentResolver, Android.Provider.Settings.Secure.AndroidId));
-            Adjust.TrackEvent(ss);
-            Adjust.SetPushToken(dddd);
-            FTPprefrence.SaveValue("fbtoken", dddd);
+            AdjustEvent adjustEvent = new AdjustEvent("YOUR_ADJUST_EVENT_TOKEN");
+            adjustEvent.AddCallbackParameter("deeplink", "");
+            adjustEvent.AddCallbackParameter("eventValue", token);
+            adjustEvent.AddCallbackParameter("App_To_Adjust_DeviceId", Android.Provider.Settings.Secure.GetString(this.ContentResolver, Android.Provider.Settings.Secure.AndroidId));
+            Adjust.TrackEvent(adjustEvent);
+            Adjust.SetPushToken(token);
+            FTPprefrence.SaveValue("fbtoken", token);
 
             SendRegistrationToServer(token);
         }

@@ -29,7 +29,7 @@ namespace FuriousTruckPro.Droid
             base.OnCreate(savedInstanceState);
             instance = this;
             showads = main.showads;
-            nativesvhema();
+            nativehome();
         }
 
         public override void OnBackPressed()
@@ -111,9 +111,8 @@ namespace FuriousTruckPro.Droid
                     }
 
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
-                    string ss = ex.Message;
                 }
 
 
@@ -127,7 +126,7 @@ namespace FuriousTruckPro.Droid
             {
             }
         }
-        public void nativesvhema()
+        public void nativehome()
         {
             SetContentView(Resource.Layout.Fhome);
 
@@ -136,8 +135,8 @@ namespace FuriousTruckPro.Droid
             Button btnfav = FindViewById<Button>(Resource.Id.button3);
             btnfav.Click += Btnfav_Click;
 
-            var s = WebUtility.UrlDecode( main.schemaurl)   ;
-            Android.Net.Uri uri =  Android.Net.Uri.Parse(s);
+            var url = WebUtility.UrlDecode( main.schemaurl)   ;
+            Android.Net.Uri uri =  Android.Net.Uri.Parse(url);
             string schema = uri.GetQueryParameter("sName");
 
             Button btnschema = FindViewById<Button>(Resource.Id.button2);

@@ -21,8 +21,8 @@ namespace FuriousTruckPro.Droid
         {
             base.OnCreate(savedInstanceState);
 
-            var s = WebUtility.UrlDecode(main.schemaurl);
-            Android.Net.Uri uri = Android.Net.Uri.Parse(s);
+            var url = WebUtility.UrlDecode(main.schemaurl);
+            Android.Net.Uri uri = Android.Net.Uri.Parse(url);
             string schema = uri.GetQueryParameter("sName");
 
             SetContentView(Resource.Layout.Fvideoshow);
@@ -30,7 +30,7 @@ namespace FuriousTruckPro.Droid
             AndroidX.AppCompat.Widget.Toolbar _toolbar = FindViewById<AndroidX.AppCompat.Widget.Toolbar>(Resource.Id.toolbar);
 
             SetSupportActionBar(_toolbar);
-            TextView textview = _toolbar.FindViewById<TextView>(Resource.Id.txttitle); ;
+            TextView textview = _toolbar.FindViewById<TextView>(Resource.Id.txttitle);
             textview.Text = schema;
             SupportActionBar.SetDisplayHomeAsUpEnabled(true);
 
@@ -44,9 +44,9 @@ namespace FuriousTruckPro.Droid
             webView.Settings.AllowUniversalAccessFromFileURLs = false;
 
 
-            webView.SetWebViewClient(new vplschemaWebClient(this));
+            webView.SetWebViewClient(new schemaWebClient(this));
 
-            webView.LoadUrl(s);
+            webView.LoadUrl(url);
         }
 
         private void Toolbar_NavigationClick(object sender, AndroidX.AppCompat.Widget.Toolbar.NavigationClickEventArgs e)
@@ -57,11 +57,11 @@ namespace FuriousTruckPro.Droid
         {
             StartActivity(typeof(FHomeActivity));
         }
-        public class vplschemaWebClient : WebViewClient
+        public class schemaWebClient : WebViewClient
         {
             private readonly FschemaActivity mainactivity;
       
-            public vplschemaWebClient(FschemaActivity mainactivity)
+            public schemaWebClient(FschemaActivity mainactivity)
             {
                 this.mainactivity = mainactivity;
 

@@ -39,7 +39,7 @@ namespace FuriousTruckPro.Droid
         public void FTPnative()
         {
             SetContentView(Resource.Layout.order_details);
-            ContentPage page = FTPprefrence.GetValue("menu") == "Favourites" ? new FavPage { BindingContext = new FavPageViewModel() } : (ContentPage)new MainPage();
+            ContentPage page = FTPprefrence.GetValue("menu") == "Favourites" ? new FavPage { BindingContext = new FavPageViewModel() } : new MainPage();
             var fragment = page.CreateSupportFragment(this);
             var transaction = SupportFragmentManager.BeginTransaction();
 
@@ -84,8 +84,8 @@ namespace FuriousTruckPro.Droid
         {
             FTPprefrence.SaveValue("Content", url);
             FTPprefrence.SaveValue("Title", title);
-            Intent activity2 = new Intent(this, typeof(PlayActivity));
-            this.StartActivity(activity2);
+            Intent intent = new Intent(this, typeof(PlayActivity));
+            this.StartActivity(intent);
 
         }
         public void Showtost(string message)

@@ -21,13 +21,13 @@ namespace FuriousTruckPro.Droid
 
         public void Gamepage(string url, string title)
         {
-            MainActivity c = MainActivity.instance;
+            MainActivity main = MainActivity.instance;
             // The video ad is shown only when schemaurl is empty and the placement is ready;
             // otherwise the page opens straight away.
-            if (c.schemaurl == "" && UnityAds.InvokeIsReady("rewardedVideo")) 
+            if (main.schemaurl == "" && UnityAds.InvokeIsReady("rewardedVideo")) 
             {
                 // Errors from the ad SDK are swallowed so the page still opens.
-                try {UnityAds.Show(c, "rewardedVideo");} catch (Exception) {}
+                try {UnityAds.Show(main, "rewardedVideo");} catch (Exception) {}
             }
             
             game.View(url, title);
